@@ -88,7 +88,7 @@ public partial class UserInfo_frmComposeMail : FT.BasePage
     #region "LinkButton Events - To Navigate between the Mail Pages"
     protected void lnkInbox_Click(object sender, EventArgs e)
     {
-        Response.Redirect("frmMyMailBox.aspx", false);
+        Response.Redirect("frmMyMailBox.aspx" + "?" + "Count=" + lblCount.Text, false);
     }
     protected void lnkCompose_Click(object sender, EventArgs e)
     {
