@@ -68,6 +68,7 @@ get "ID=$mail&ViewDetails=I&Count=3"
 target="frmMyMailBox.aspx?Count=3"; check "back from an inbox mail" 'redirect btnBack=Back'
 get "ID=1&ViewDetails=S&Count=3"
 target="FrmViewClientSentItems.aspx?Count=3"; check "back from a sent mail" 'redirect btnBack=Back'
+get "ID=&Count=%3C5"; check "the count shows as text" 'has "<span id=\"lblCount\">&lt;5</span>"'
 for link in "lnkInbox frmMyMailBox.aspx?Count=3" "lnkSentMails FrmViewClientSentItems.aspx?Count=3" "lnkCompose frmComposeMail.aspx?$compose"; do
     get "$compose"
     target=${link#* }; check "link ${link% *}" 'redirect "__EVENTTARGET=${link% *}"'
