@@ -61,6 +61,8 @@ check "a sent mail shows its heading, To and the text, read-only" \
     'has "<h1>Sent Mails</h1>" && input txtMailTo "Customer Support" && has "readonly" && has "Please close my account."'
 get "ID=$mail&ViewDetails=S&Count=3"
 check "an inbox mail does not open as a sent mail" 'has "<h1>Sent Mails</h1>" && ! has "Your transfer is done."'
+sqlite3 "$db" "UPDATE ClientMail SET sClientId = '8' WHERE nMsgId = $mail"; get "ID=$mail&ViewDetails=I&Count=3"
+check "another client's mail does not open" '! has "Your transfer is done."'
 get "ID=x&ViewDetails=I&Count=3"
 check "a wrong mail id is logged" 'grep -q "frmComposeMail.aspx Page_Load: System.FormatException" "$site/App_Data/FT.log"'
 

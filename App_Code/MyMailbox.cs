@@ -25,12 +25,12 @@ namespace FT.TradingBL
             return GetResponse("SELECT nSubCategoryId, sSubCategoryName FROM SubCategory ORDER BY nSubCategoryId");
         }
         /// <summary>
-        /// Loads one mail: sFlag "I" one in the client's inbox, "S" one that the client sent.
+        /// Loads one mail of ClientId: sFlag "I" one in the client's inbox, "S" one that the client sent.
         /// </summary>
         public GenericResponse GetMailDetailsForClient(int nId, string sFlag, string sParam1, string sParam2)
         {
             GenericResponse objGenericRes = GetResponse("SELECT m.nMsgId, m.sAdminName, m.nSubCategoryId, c.sSubCategoryName, m.sContent, m.dSentDate " +
-                "FROM ClientMail m JOIN SubCategory c ON c.nSubCategoryId = m.nSubCategoryId WHERE m.nMsgId = @p0 AND m.sFlag = @p1", nId, sFlag);
+                "FROM ClientMail m JOIN SubCategory c ON c.nSubCategoryId = m.nSubCategoryId WHERE m.nMsgId = @p0 AND m.sFlag = @p1 AND m.sClientId = @p2", nId, sFlag, ClientId);
             objGenericRes.ResponseStatus = objGenericRes.ResponseDataset.Tables[0].Rows.Count > 0;
             if (objGenericRes.ResponseStatus)
             {

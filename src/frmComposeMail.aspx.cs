@@ -111,6 +111,7 @@ public partial class UserInfo_frmComposeMail : FT.BasePage
             hidFlag.Value = sFlag;
             hidSub.Value = txtContent.Text;
             MyMailbox mboxObj = new MyMailbox(SessionManager.GetLoggedinUser.UserInfo.WEBADMINConString);
+            mboxObj.ClientId = SessionManager.GetLoggedinUser.UserId;
             GenericResponse objGenericRes = mboxObj.GetMailDetailsForClient(nId, sFlag, null, null);
             if (objGenericRes.ResponseStatus)
             {
