@@ -77,7 +77,8 @@ public partial class UserInfo_frmComposeMail : FT.BasePage
             #endregion
             if (hidForm.Value == "Compose")
             { txtContent.ReadOnly = false; }
-            BindSubjectCategory();
+            if (IsPostBack == false)
+            { BindSubjectCategory(); }
         }
         catch (Exception ex)
         {
