@@ -17,10 +17,8 @@ public partial class UserInfo_frmComposeMail : FT.BasePage
     {
         try
         {
-            string sResValue = string.Empty;
             strPageTitle = "Compose Mail";
-            sResValue = ResourceManager.GetCultureSpecificNames("Compose Mail");
-            strPageTitle = sResValue;
+            strPageTitle = ResourceManager.GetCultureSpecificNames("Compose Mail");
             if (IsPostBack == false)
             {
                 txtContent.Text = string.Empty;
@@ -55,8 +53,7 @@ public partial class UserInfo_frmComposeMail : FT.BasePage
             {
                 hidFlag.Value = Request.QueryString["ViewDetails"];
                 strFlag = Request.QueryString["ViewDetails"];
-                sResValue = ResourceManager.GetCultureSpecificNames("Sent Mails");
-                strPageTitle = sResValue;
+                strPageTitle = ResourceManager.GetCultureSpecificNames("Sent Mails");
             }
             #endregion
             #region " - To Get the Client Mail Details - "
