@@ -38,7 +38,7 @@ public partial class UserInfo_frmComposeMail : FT.BasePage
             if (Request.QueryString["Count"] != "" && Request.QueryString["Count"] != null)
             {
                 lblCount.Visible = true;
-                lblCount.Text = Server.HtmlEncode(Convert.ToString(Request.QueryString["Count"]));
+                lblCount.Text = Server.HtmlEncode(Request.QueryString["Count"]);
             }
             if (Request.QueryString["FormId"] != "" && Request.QueryString["FormId"] != null)
             {
